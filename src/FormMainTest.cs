@@ -1,10 +1,8 @@
-using Keysight.ObtValidator;
 using System;
 using System.Windows.Forms;
 using System.Xml.XPath;
 using System.Reflection;
 using System.Threading.Tasks;
-using Keysight.TestTimer;
 using System.Diagnostics;
 
 

@@ -1,3 +1,4 @@
+using VisaNS;
 namespace Keysight.ObtQuickTest
 {
     /// <summary>
