@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Xunit;
 
-namespace Keysight.ObtQuickTest.Tests
+namespace Keysight.ObtQuickTest.UnitTests
 {
     public class StartTests
     {

@@ -7,7 +7,7 @@ using TrxStandIn;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Keysight.ObtQuickTest.Tests
+namespace Keysight.ObtQuickTest.UnitTests
 {
     /// <summary>
     /// Drives the program's windows the way their own handlers do, against the TRX stand-in.
