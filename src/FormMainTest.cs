@@ -405,8 +405,8 @@ namespace Keysight.ObtQuickTest
 
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-            int index = tabControlValidator.SelectedIndex;
-            // Tab 0 is Setup, so index 1 maps to reporter[1], which is TRX2.
+            int index = tabControlValidator.SelectedIndex - 1;
+            // Tab 0 is Setup, so tab 1 maps to reporter[0], which is TRX1.
             if ((index >= 0) && (index < MAX_TRX))
             {
                 reporter[index].GetAllToClipboard();
