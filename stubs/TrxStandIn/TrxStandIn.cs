@@ -314,10 +314,11 @@ namespace TrxStandIn
                 for (int n = 1; n <= numAcq; n++)
                 {
                     int count = stats.ContainsKey(n) ? stats[n] : 1;
+                    double measured = Measure(n);
                     r.AddRange(new float[] { count, 0 });
                     for (int s = 1; s <= count; s++)
                     {
-                        double mean = Measure(n) + 0.02 * Math.Sin(n * 100 + s);
+                        double mean = measured + 0.02 * Math.Sin(n * 100 + s);
                         r.AddRange(new float[] { n, s, 6, 1, 3, 0, (float)mean, (float)mean + 0.05f, (float)mean - 0.05f, 0 });
                     }
                 }
