@@ -4,6 +4,7 @@ using System.Xml.XPath;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Diagnostics;
+using System.Globalization;
 
 
 namespace Keysight.ObtQuickTest
@@ -438,8 +439,8 @@ namespace Keysight.ObtQuickTest
                 LoopbackCableLossCorrection = new double[aPower.Length];
                 for (int i = 0; i < aFreq.Length; i++)
                 {
-                    LoopbackCableLossFrequency[i] = Double.Parse(aFreq[i]);
-                    LoopbackCableLossCorrection[i] = Double.Parse(aPower[i]);
+                    LoopbackCableLossFrequency[i] = Double.Parse(aFreq[i], CultureInfo.InvariantCulture);
+                    LoopbackCableLossCorrection[i] = Double.Parse(aPower[i], CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception exc)

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -223,9 +224,7 @@ namespace Keysight.ObtQuickTest
                     double freqHz = testData.LoopbackCableLossFrequency[i] * 1e6;
                     sbld.Append(freqHz.ToString("F0"));
                     sbld.Append(",");
-                    // The correction uses the current culture for ToString; a decimal comma would
-                    // split the value into two list items.
-                    sbld.Append(testData.LoopbackCableLossCorrection[i].ToString());
+                    sbld.Append(testData.LoopbackCableLossCorrection[i].ToString(CultureInfo.InvariantCulture));
                     if (i + 1 < testData.LoopbackCableLossFrequency.Length)
                     {
                         sbld.Append(",");
@@ -240,7 +239,7 @@ namespace Keysight.ObtQuickTest
 
                 string tempStr = dev.QueryString(":CAL:TEMP:CURR?\n");
                 double temp;
-                bool parseOk = double.TryParse(tempStr, out temp);
+                bool parseOk = double.TryParse(tempStr, NumberStyles.Float, CultureInfo.InvariantCulture, out temp);
                 if(!parseOk)
                 {
                     // An unreadable temperature is stored as NaN rather than failing the setup.
@@ -290,10 +289,10 @@ namespace Keysight.ObtQuickTest
                 dev.Write("LSEQ:BTXP:DIF:BAND 10MHz\n");
                 dev.Write("LSEQ:ASRL:PPM 3\n");
                 dev.Write("LSEQ:ASRL:MSNR 0\n");
-                dev.Write(string.Format("LSEQ:BTXP:LIM:UPP {0:0.##}\n", testData.LimitPowerAccuracyHighFreq));
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:UPP {0:0.##}\n", testData.LimitPowerAccuracyHighFreq));
                 // The lower limit is the negated high-frequency limit, so the acceptance window is
                 // symmetric.
-                dev.Write(string.Format("LSEQ:BTXP:LIM:LOW {0:0.##}\n", (float)(testData.LimitPowerAccuracyHighFreq * -1)));
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:LOW {0:0.##}\n", (float)(testData.LimitPowerAccuracyHighFreq * -1)));
                 dev.Write("SOUR:LIST ON\n");
                 dev.Write(string.Format("SOUR:LIST:NUMB:STEP {0}\n", numFrequencies * numPowers)); //total steps
 
@@ -443,8 +442,8 @@ namespace Keysight.ObtQuickTest
                 dev.Write("LSEQ:ASRL:MSNR 0\n");
                 // These bounds use the power accuracy limit, not the stability limit, so they only
                 // keep the sequence from stopping on an acquisition error.
-                dev.Write(string.Format("LSEQ:BTXP:LIM:UPP {0:0.##}\n", testData.LimitPowerAccuracy));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
-                dev.Write(string.Format("LSEQ:BTXP:LIM:LOW {0:0.##}\n", testData.LimitPowerAccuracy * -1));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:UPP {0:0.##}\n", testData.LimitPowerAccuracy));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:LOW {0:0.##}\n", testData.LimitPowerAccuracy * -1));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
                 dev.Write("SOUR:LIST OFF\n");
                 dev.Write("SOUR:RAD:ARB OFF\n");
                 dev.Write("OUTP:MOD OFF\n");
@@ -469,7 +468,7 @@ namespace Keysight.ObtQuickTest
                     {
                         // The statistic windows start at 2.5 ms, 12.5 ms, up to 992.5 ms, and each
                         // lasts 5 ms.
-                        dev.Write(string.Format("LSEQ:ACQ{0}:AST{1}:SET {2:0.###}ms, {3:0.###}ms, 1, {4:0.##}dBm\n",
+                        dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:ACQ{0}:AST{1}:SET {2:0.###}ms, {3:0.###}ms, 1, {4:0.##}dBm\n",
                             seg + 1,
                             st + 1,
                             10.0 * (0.25 + st),
@@ -698,8 +697,8 @@ namespace Keysight.ObtQuickTest
                 dev.Write("LSEQ:WLAN:RAD:STAN N40\n");
                 dev.Write("LSEQ:TIMEOUT:TRIGGER:STAT ON\n");
                 dev.Write("LSEQ:TIMEOUT:TRIGGER 1S\n"); 
-                dev.Write(string.Format("LSEQ:BTXP:LIM:UPP {0:0.##}\n", result.LimitTransPower));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
-                dev.Write(string.Format("LSEQ:BTXP:LIM:LOW {0:0.##}\n", result.LimitTransPower * -1));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:UPP {0:0.##}\n", result.LimitTransPower));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:LOW {0:0.##}\n", result.LimitTransPower * -1));    // setting this so that there are no Acq level errors and TRX wont stop because of a lower limit
  
                 dev.Write("LSEQ:NUMB:ACQ 1\n");
                 dev.Write(string.Format("LSEQ:ACQ1:SET WLAN,NONE,MS, {0:0.###}MHz, 1, {1:0.##}dBm, ZERO,1ms, 15ms, RFBurst, -20, 0, NONE, -20\n",

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using TrxStandIn;
 using Xunit;
@@ -153,6 +155,40 @@ namespace Keysight.ObtQuickTest.UnitTests
                 Ui.Call(form, "FormMainTest_FormClosing", null, null);
             }
             standIn.Stop();
+        }
+
+        [Fact]
+        public void TestUnderADecimalCommaCultureSendsAndReadsDotDecimals()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            Instrument standIn = Ui.StandIn(1);
+            try
+            {
+                using (FormMainTest form = new FormMainTest())
+                {
+                    double[] frequencies, corrections;
+                    form.LoadCorrectionsFromSetupTab("100", "0.08", out frequencies, out corrections);
+                    Assert.Equal(0.08, corrections[0]);
+
+                    Ui.Click(form, "toolStripButtonConnect_Click");
+                    Ui.Click(form, "Execute_Click");
+                    TestReportControl reporter = Ui.Get<TestReportControl>(form, "reporterTRX1");
+                    ListView header = Ui.Get<ListView>(reporter, "listViewResultHeader");
+                    Assert.Equal("Trx Temperature|35 C|True", Ui.Row(header, 5));
+                    File.Delete(header.Items[6].SubItems[1].Text);
+                    ListView rf = Ui.Get<ListView>(reporter, "listViewReport");
+                    Assert.Equal(27 + 1 + 4, rf.Items.Count);
+                    Assert.All(rf.Items.Cast<ListViewItem>(), i => Assert.Equal("True", i.SubItems[7].Text));
+                    Ui.Call(form, "FormMainTest_FormClosing", null, null);
+                }
+            }
+            finally
+            {
+                standIn.Stop();
+                Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Fact]

@@ -227,6 +227,15 @@ namespace TrxStandIn
                     string name = arg.Trim('"').Replace("NVWFM:", "");
                     if (Waveforms.Contains(name)) catalog.Add(name); else Error("-256,\"File name not found; " + name + "\"");
                     return null;
+                case "CORR:CSET1:DATA":
+                    double[] table = arg.Split(',').Select(Num).ToArray();
+                    if (table.Length % 2 != 0 || Enumerable.Range(1, table.Length / 2 - 1).Any(i => table[2 * i] <= table[2 * i - 2]))
+                        Error("-224,\"Illegal parameter value; frequencies must ascend in frequency,correction pairs\"");
+                    return null;
+                case "LSEQ:BTXP:LIM:UPP":
+                case "LSEQ:BTXP:LIM:LOW":
+                    if (arg.Contains(",")) Error("-108,\"Parameter not allowed\"");
+                    return null;
                 case "LSEQ:NUMB:ACQ": numAcq = (int)Num(arg); return null;
                 case "INIT": RunSequence(); return null;
                 case "STAT:OPER:COND?": return operCond;
@@ -244,6 +253,8 @@ namespace TrxStandIn
             }
             else if ((m = Regex.Match(header, @"^LSEQ:ACQ(\d+):SET$")).Success)
                 acqs[int.Parse(m.Groups[1].Value)] = arg.Split(',').Select(s => s.Trim()).ToArray();
+            else if (Regex.IsMatch(header, @"^LSEQ:ACQ\d+:AST\d+:SET$") && arg.Split(',').Length != 4)
+                Error("-108,\"Parameter not allowed\"");
             else if ((m = Regex.Match(header, @"^LSEQ:ACQ(\d+):NUMB:AST$")).Success)
                 stats[int.Parse(m.Groups[1].Value)] = (int)Num(arg);
             else if (header.EndsWith("?"))
