@@ -628,9 +628,10 @@ namespace Keysight.ObtQuickTest
 
                 Thread.Sleep(10);
 
-                // The return value is ignored here, so results are fetched even when the wait
-                // times out.
-                TestUtils.WaitForStatOper(dev, 30, 0);
+                if (!TestUtils.WaitForStatOper(dev, 30, 0))
+                {
+                    throw new Exception("Timed out waiting for analyzer");
+                }
 
 
                 dev.Write("FORM REAL,32\n");
@@ -649,6 +650,8 @@ namespace Keysight.ObtQuickTest
             }
             catch (Exception e)
              {
+                Thread.Sleep(1000);
+                dev.Flush();
                 result.RunErrors = e.Message;
                 result.RanOk = false;
             }
@@ -710,7 +713,10 @@ namespace Keysight.ObtQuickTest
                 dev.Write("INIT\n");
 
                 Thread.Sleep(10);
-                TestUtils.WaitForStatOper(dev, 60, 0);
+                if (!TestUtils.WaitForStatOper(dev, 60, 0))
+                {
+                    throw new Exception("Timed out waiting for analyzer");
+                }
 
 
                 dev.Write("FORM REAL,32\n");
