@@ -92,7 +92,7 @@ namespace Keysight.ObtQuickTest
 
             Trace.WriteLineIf(TraceOut, "[VIOW]" + cmd.Replace('\n', ' '));
 
-            int status = visa32.viPrintf(m_session, cmd);
+            int status = visa32.viPrintf(m_session, cmd.Replace("%", "%%"));
             if (status < visa32.VI_SUCCESS)
                 throw new Exception("Failed to Write. " + ErrorMessage(status));
         }

@@ -161,7 +161,7 @@ namespace VisaNS
                 return VI_ERROR_INV_OBJECT;
             try
             {
-                byte[] data = Encoding.ASCII.GetBytes(writeFmt);
+                byte[] data = Encoding.ASCII.GetBytes(writeFmt.Replace("%%", "%"));
                 s.Stream.Write(data, 0, data.Length);
             }
             catch (Exception)
