@@ -392,16 +392,18 @@ namespace Keysight.ObtQuickTest
 
         private void toolStripButtonViewResults_Click(object sender, EventArgs e)
         {
-            OpenFileDialog ofd = new OpenFileDialog();
-            ofd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            ofd.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
-            ofd.FilterIndex = 1;
-            ofd.RestoreDirectory = true;
-            ofd.CheckFileExists = true;
-            if (ofd.ShowDialog() != DialogResult.OK)
-                return;
-            FormResultViewer frv = new FormResultViewer(ofd.FileName);
-            frv.ShowDialog(this);
+            using (OpenFileDialog ofd = new OpenFileDialog())
+            {
+                ofd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                ofd.Filter = "xml files (*.xml)|*.xml|All files (*.*)|*.*";
+                ofd.FilterIndex = 1;
+                ofd.RestoreDirectory = true;
+                ofd.CheckFileExists = true;
+                if (ofd.ShowDialog() != DialogResult.OK)
+                    return;
+                using (FormResultViewer frv = new FormResultViewer(ofd.FileName))
+                    frv.ShowDialog(this);
+            }
         }
 
         private void toolStripButton1_Click(object sender, EventArgs e)
