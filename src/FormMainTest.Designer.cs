@@ -70,7 +70,7 @@ namespace Keysight.ObtQuickTest
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripButtonViewResults = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonCopyResults = new System.Windows.Forms.ToolStripButton();
             this.tabPageSetup.SuspendLayout();
             this.groupBoxCorrections.SuspendLayout();
             this.tabPageTRX1.SuspendLayout();
@@ -379,7 +379,7 @@ namespace Keysight.ObtQuickTest
             this.toolStripSeparator3,
             this.toolStripButtonViewResults,
             this.toolStripSeparator4,
-            this.toolStripButton1});
+            this.toolStripButtonCopyResults});
             this.toolStrip1.Location = new System.Drawing.Point(0, 0);
             this.toolStrip1.Name = "toolStrip1";
             this.toolStrip1.Size = new System.Drawing.Size(934, 25);
@@ -449,16 +449,16 @@ namespace Keysight.ObtQuickTest
             this.toolStripSeparator4.Name = "toolStripSeparator4";
             this.toolStripSeparator4.Size = new System.Drawing.Size(6, 25);
             // 
-            // toolStripButton1
+            // toolStripButtonCopyResults
             // 
-            this.toolStripButton1.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton1.Image = global::Keysight.ObtQuickTest.Properties.Resources.copy;
-            this.toolStripButton1.ImageTransparentColor = System.Drawing.Color.Yellow;
-            this.toolStripButton1.Name = "toolStripButton1";
-            this.toolStripButton1.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButton1.ToolTipText = "Copy Current Result To Clipboard (Ctrl+C)";
-            this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.toolStripButtonCopyResults.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripButtonCopyResults.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolStripButtonCopyResults.Image = global::Keysight.ObtQuickTest.Properties.Resources.copy;
+            this.toolStripButtonCopyResults.ImageTransparentColor = System.Drawing.Color.Yellow;
+            this.toolStripButtonCopyResults.Name = "toolStripButtonCopyResults";
+            this.toolStripButtonCopyResults.Size = new System.Drawing.Size(23, 22);
+            this.toolStripButtonCopyResults.ToolTipText = "Copy Current Result To Clipboard (Ctrl+C)";
+            this.toolStripButtonCopyResults.Click += new System.EventHandler(this.toolStripButtonCopyResults_Click);
             // 
             // FormMainTest
             // 
@@ -523,7 +523,7 @@ namespace Keysight.ObtQuickTest
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-        private System.Windows.Forms.ToolStripButton toolStripButton1;
+        private System.Windows.Forms.ToolStripButton toolStripButtonCopyResults;
         private System.Windows.Forms.CheckBox checkBoxAltPort;
         private System.Windows.Forms.ListView listViewRFConnections;
         private System.Windows.Forms.ColumnHeader columnHeaderTRX;

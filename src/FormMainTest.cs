@@ -406,7 +406,7 @@ namespace Keysight.ObtQuickTest
             }
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void toolStripButtonCopyResults_Click(object sender, EventArgs e)
         {
             int index = tabControlValidator.SelectedIndex - 1;
             // Tab 0 is Setup, so tab 1 maps to reporter[0], which is TRX1.

@@ -113,7 +113,7 @@ namespace Keysight.ObtQuickTest.UnitTests
             for (int trx = 1; trx <= 4; trx++)
             {
                 tabs.SelectedIndex = trx;
-                Ui.Click(run.Form, "toolStripButton1_Click");
+                Ui.Click(run.Form, "toolStripButtonCopyResults_Click");
                 string copied = Clipboard.GetText();
                 Assert.StartsWith("Info\tValue\t", copied);
                 Assert.Equal(trx <= 2, copied.Contains(string.Format("TRX, SIM000{0}\t", trx)));
@@ -123,7 +123,7 @@ namespace Keysight.ObtQuickTest.UnitTests
                 Assert.Equal(copied, Clipboard.GetText());
             }
             tabs.SelectedIndex = 0;
-            Ui.Click(run.Form, "toolStripButton1_Click");
+            Ui.Click(run.Form, "toolStripButtonCopyResults_Click");
             Assert.Equal("No results selected", Clipboard.GetText());
         }
     }
