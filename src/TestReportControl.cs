@@ -59,7 +59,7 @@ namespace Keysight.ObtQuickTest
 
                 // Assumes RowData holds at least 7 entries; a shorter row throws
                 // IndexOutOfRangeException.
-                for (int i = 1; i < 7; i++)
+                for (int i = 1; i < FormatedResultRow.STD_NUM_ITEMS_IN_ROW; i++)
                     lvi.SubItems.Add(row.RowData[i]);
 
                 bool pass = row.Passed;

@@ -110,10 +110,9 @@ namespace Keysight.ObtQuickTest
             string[] longBufferArrayForData = new string[2000];
             int longDataMSGCounter = 0;
             int amountRead = 0;
-            const int VI_SUCCESS_MAX_CNT = 1073676294;
 
             int status = visa32.viRead(m_session, buffer, 2000, out amountRead);
-            while (status == VI_SUCCESS_MAX_CNT)
+            while (status == visa32.VI_SUCCESS_MAX_CNT)
             {
                 //still have more data so load it and open up for more
                 longBufferArrayForData[longDataMSGCounter] = new System.Text.ASCIIEncoding().GetString(buffer, 0, amountRead);

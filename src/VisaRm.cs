@@ -17,7 +17,7 @@ namespace Keysight.ObtQuickTest
             if (m_resourceManager == 0)
             {
                 int status = visa32.viOpenDefaultRM(out m_resourceManager);
-                if (status < 0)
+                if (status < visa32.VI_SUCCESS)
                 {
                     return false;
                 }
