@@ -136,7 +136,7 @@ namespace Keysight.ObtQuickTest
             Trace.WriteLine("opening: " + visaAddr);
             m_Trx[trxIndex].Open(visaAddr);
             m_Trx[trxIndex].SetTimeout(100000);
-            m_Trx[trxIndex].TraceOut = m_TraceScpi; ;
+            m_Trx[trxIndex].TraceOut = m_TraceScpi;
         }
 
         /// <summary>

@@ -292,7 +292,7 @@ namespace Keysight.ObtQuickTest
                 dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:UPP {0:0.##}\n", testData.LimitPowerAccuracyHighFreq));
                 // The lower limit is the negated high-frequency limit, so the acceptance window is
                 // symmetric.
-                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:LOW {0:0.##}\n", (float)(testData.LimitPowerAccuracyHighFreq * -1)));
+                dev.Write(string.Format(CultureInfo.InvariantCulture, "LSEQ:BTXP:LIM:LOW {0:0.##}\n", testData.LimitPowerAccuracyHighFreq * -1));
                 dev.Write("SOUR:LIST ON\n");
                 dev.Write(string.Format("SOUR:LIST:NUMB:STEP {0}\n", numFrequencies * numPowers)); //total steps
 
@@ -619,7 +619,7 @@ namespace Keysight.ObtQuickTest
                 dev.Write(string.Format("LSEQ:ACQ1:AST1:SET 0ms, 10ms, 256, {0:0.##}dBm\n", power));
                 dev.Write(string.Format("LSEQ:ACQ4:SET LTE,NONE,MS, {0:0.###}MHz, 1, {1:0.##}dBm, ZERO,1ms, 15ms, IMM, -20, 0, NONE, -20\n",
                     freq, power + 1));
-                dev.Write(string.Format("LSEQ:ACQ4:NUMB:AST 1\n"));
+                dev.Write("LSEQ:ACQ4:NUMB:AST 1\n");
                 dev.Write(string.Format("LSEQ:ACQ4:AST1:SET 0ms, 15ms, 2049, {0:0.##}dBm\n", power));
 
                 TestUtils.CheckErrorQueue(dev, "Sequence setup");
