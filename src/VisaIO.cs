@@ -167,9 +167,9 @@ namespace Keysight.ObtQuickTest
                 int blockLength = ReadIeeeBlockHeader();
 
                 array = new float[blockLength / 4];
-                int native2 = array.Length;
+                int arraySize = array.Length;
 
-                int status = visa32.viScanf(this.m_session, "%#ly", ref native2, array);
+                int status = visa32.viScanf(this.m_session, "%#ly", ref arraySize, array);
                 if (status < visa32.VI_SUCCESS)
                     throw new Exception("Failed to Read. " + ErrorMessage(status));
             }
