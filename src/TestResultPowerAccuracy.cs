@@ -40,8 +40,8 @@ namespace Keysight.ObtQuickTest
 
         public bool StepPassed(int stepNumber)
         {
-            // The delta is taken in float; the display at 648 uses double, so the shown delta and
-            // the pass decision can differ in the last digit.
+            // The delta is taken in float; GetFormatedResultRows shows it in double, so the shown
+            // delta and the pass decision can differ in the last digit.
             float deltaFromCmd = Step[stepNumber].ResultPower
                                 - (float)Step[stepNumber].Power;
             double limit = GetLimit(Step[stepNumber].Freq);
