@@ -100,8 +100,7 @@ namespace Keysight.ObtQuickTest
         public TestResults LoadResult(string filename)
         {
             TestResults results; 
-            Type t = typeof(TestResults);
-            XmlSerializer ser = new XmlSerializer(t);
+            XmlSerializer ser = new XmlSerializer(typeof(TestResults));
 
             // DTDs are prohibited and no resolver is set, so a result file cannot pull in external
             // entities.

@@ -142,14 +142,12 @@ namespace Keysight.ObtQuickTest
                 lastDataCollected += longBufferArrayForData[cnt];
             }
 
-            string value = lastDataCollected.ToString();
-
             //chop it up incase the strings have cross over but wont be at the front and end of object..
             char[] trimmingChars = { '\n', '\r', '\0' };
 
             // Trimming removes line feed, carriage return and NUL only at the ends, not inside the
             // text.
-            return value.Trim(trimmingChars);
+            return lastDataCollected.Trim(trimmingChars);
         }
 
         public float[] QueryFloatArray(string cmd)
