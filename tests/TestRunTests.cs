@@ -127,10 +127,7 @@ namespace Keysight.ObtQuickTest.UnitTests
             Assert.Equal("No results selected", Clipboard.GetText());
         }
     }
-}
 
-namespace Keysight.ObtQuickTest.UnitTests
-{
     public class TestFailureTests
     {
         [Fact]
